@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class SpellEndCast : MonoBehaviour {
+    public void endCast() {
+        gameObject.SetActive(false);
+    }
+}
