@@ -3,6 +3,7 @@ using UnityEngine.SceneManagement;
 
 public class GameStart : MonoBehaviour {
     public void StartGame() {
+        ResourceManager.Init();
         SceneManager.LoadScene(1);
     }
 }

@@ -23,7 +23,9 @@ public class Wizard : MonoBehaviour {
     private float baseCooldown;
 
     private static Color[] elementColors = {
-        new Color(1f, 0.361f, 0.361f)
+        new Color(1f, 0.361f, 0.361f),
+        new Color(0.361f, 1f, 0.361f),
+        new Color(0.361f, 0.361f, 1f)
     };
 
     private void Awake() {

@@ -5,8 +5,8 @@ public class SplashInstantSpell : Spell {
         ghost.dealDamage(spellData.damage, spellData.damageType);
 
         Vector3 direction = new Vector3(
-            Mathf.Cos(shape.rotation),
-            Mathf.Sin(shape.rotation),
+            Mathf.Cos(shape.rotation * Mathf.Deg2Rad),
+            Mathf.Sin(shape.rotation * Mathf.Deg2Rad),
             0
         );
 
