@@ -169,7 +169,7 @@ public static class Game
         return eye;
     }
 
-    static EffectData effect(EffectType type, float intensity, float duration)
+    public static EffectData effect(EffectType type, float intensity, float duration)
     {
         EffectData effect = data<EffectData>();
         effect.type = type;
@@ -182,7 +182,6 @@ public static class Game
     {
         GameObject root = make("Spell");
         T spell = add<T>(root);
-        spell.zAxis = -8;
         spell.spellData = data<SpellData>();
         spell.spellData.damageType = type;
         spell.spellData.damage = damage;

@@ -132,21 +132,28 @@ namespace UnityEngine
             {
                 foreach (Transform child in gameObject.transform)
                     destroyNow(child.gameObject);
-                foreach (Component component in gameObject.components.ToArray())
-                    destroyNow(component);
+                foreach (MonoBehaviour behaviour in gameObject.GetComponents<MonoBehaviour>())
+                    disable(behaviour);
+                foreach (Component component in gameObject.components)
+                    component.destroyed = true;
                 gameObject.transform.parent?.children.Remove(gameObject.transform);
                 objects.Remove(gameObject);
             }
             else if (target is Component component)
             {
-                if (component is MonoBehaviour behaviour && behaviour.onEnabled)
-                {
-                    behaviour.onEnabled = false;
-                    call(behaviour, "OnDisable");
-                }
+                if (component is MonoBehaviour behaviour)
+                    disable(behaviour);
                 component.gameObject.components.Remove(component);
             }
             target.destroyed = true;
+        }
+
+        static void disable(MonoBehaviour behaviour)
+        {
+            if (!behaviour.onEnabled)
+                return;
+            behaviour.onEnabled = false;
+            call(behaviour, "OnDisable");
         }
 
         internal static void unload()

@@ -4,7 +4,6 @@ namespace UnityEngine
     public abstract class Collider2D : Behaviour
     {
         public Vector2 offset;
-        public bool isTrigger = true;
 
         internal abstract void area(out Vector2 center, out Vector2 halfSize, out float radius);
 

@@ -64,7 +64,6 @@ namespace UnityEngine
         public void SetMatrix(string name, Matrix4x4 value) => values[name] = value;
         public Matrix4x4 GetMatrix(string name) => get<Matrix4x4>(name);
         public void SetTextureScale(string name, Vector2 value) => values[name + "_Scale"] = value;
-        public Vector2 GetTextureScale(string name) => get<Vector2>(name + "_Scale");
     }
 
     public class Texture : Object
