@@ -10,6 +10,7 @@ using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
+using Object = UnityEngine.Object;
 
 public static class Game
 {
@@ -68,7 +69,7 @@ public static class Game
 
     public static bool click(string label)
     {
-        Button button = UnityEngine.Object.FindObjectsOfType<Button>().FirstOrDefault(b => b.GetComponentInChildren<Text>()?.text == label);
+        Button button = Object.FindObjectsOfType<Button>().FirstOrDefault(b => b.GetComponentInChildren<Text>()?.text == label);
         if (button == null)
             return false;
         button.onClick.Invoke();
@@ -106,25 +107,25 @@ public static class Game
         {
             Shield shield = GameObject.FindGameObjectWithTag("Shield").GetComponent<Shield>();
             text.AppendLine(GameObject.FindGameObjectWithTag("Score").GetComponent<Text>().text + "  " + shield.livesText.text + (shield.defeatScreen.activeSelf ? "  DEFEAT" : ""));
-            foreach (Ghost ghost in UnityEngine.Object.FindObjectsOfType<Ghost>())
+            foreach (Ghost ghost in Object.FindObjectsOfType<Ghost>())
                 text.AppendLine($"ghost at {(Vector2)ghost.transform.position} health {ghost.healthBar.sharedMaterial.GetFloat("_VisibleProcent"):F2}");
-            foreach (Wizard wizard in UnityEngine.Object.FindObjectsOfType<Wizard>())
+            foreach (Wizard wizard in Object.FindObjectsOfType<Wizard>())
                 text.AppendLine($"{wizard.name}: cooldown {wizard.cooldownBar.GetComponent<MeshRenderer>().sharedMaterial.GetFloat("_VisibleProcent"):F2}"
                     + (wizard.cooldownBar.GetComponent<Animator>().GetBool("Ready") ? " ready" : ""));
-            foreach (SpellEndCast shown in UnityEngine.Object.FindObjectsOfType<SpellEndCast>())
-                text.AppendLine($"spell {shown.transform.parent.name.Replace("(Clone)", "")} ({shown.transform.parent.parent?.GetComponent<ShapeRecognition>().shapeType}) at {(Vector2)shown.transform.position}");
+            foreach (SpellEndCast shown in Object.FindObjectsOfType<SpellEndCast>())
+                text.AppendLine($"spell {shown.transform.parent.name.Replace("(Clone)", "")} ({shown.transform.parent.parent.GetComponent<ShapeRecognition>().shapeType}) at {(Vector2)shown.transform.position}");
             return text.ToString().TrimEnd();
         }
-        SelectionMenu menu = UnityEngine.Object.FindObjectsOfType<SelectionMenu>().FirstOrDefault();
+        SelectionMenu menu = Object.FindObjectsOfType<SelectionMenu>().FirstOrDefault();
         if (menu == null)
             return "menu: Start, Library";
-        string selected<T>() where T : Component => UnityEngine.Object.FindObjectsOfType<T>().Last(t => t.transform.GetSiblingIndex() == t.transform.parent.childCount - 1).name;
+        string selected<T>() where T : Component => Object.FindObjectsOfType<T>().First(t => t.transform.GetSiblingIndex() == t.transform.parent.childCount - 1).name;
         text.AppendLine($"library: {selected<DescriptionTab>()} / {selected<DisplayTab>()}");
-        DisplayTab display = UnityEngine.Object.FindObjectsOfType<DisplayTab>().First(t => t.display.activeSelf);
+        DisplayTab display = Object.FindObjectsOfType<DisplayTab>().First(t => t.display.activeSelf);
         (Transform highlight, Transform selection, Text details) = display is DisplayTabSpells spells
             ? (spells.highlight, spells.selection, spells.detailsText)
             : (((DisplayTabStaves)display).highlight, ((DisplayTabStaves)display).selection, ((DisplayTabStaves)display).detailsText);
-        foreach (ContainerGUI container in UnityEngine.Object.FindObjectsOfType<ContainerGUI>())
+        foreach (ContainerGUI container in Object.FindObjectsOfType<ContainerGUI>())
         {
             Vector3 position = container.transform.position;
             text.AppendLine("  " + container.ContainedObject.name + ((highlight.position - position).sqrMagnitude < 1e-4f ? " [highlighted]" : "")
