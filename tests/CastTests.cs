@@ -21,6 +21,8 @@ public class CastTests
         string[] cast() => Object.FindObjectsOfType<Wizard>().Where(w => w.wizardAnimator.GetBool("Cast")).Select(w => w.name).ToArray();
         Play.draw(0, 0);
         Play.draw(-5, 0, -4.5f, 1, -4, 0, -3.5f, 1, -3, 0, -2.5f, 1);
+        Play.draw(-3, -2, -2.2f, -2, -3.7f, 0.59f, -3, -2);
+        Play.draw(-5, 2, -3.5f, 2, -4.91f, 0.59f, -4.28f, -0.77f);
         Assert.Empty(cast());
         Play.draw(-5, 2, -1, 2);
         Assert.Equal(new[] { "Line Wizard" }, cast());
@@ -30,6 +32,12 @@ public class CastTests
         Assert.Equal(new[] { "Line Wizard", "Triangle Wizard", "Circle Wizard" }, cast());
         Play.zed(-3, -3);
         Assert.Equal(4, cast().Length);
+        Play.draw(-1, -3, 1, -3, 0, -1.27f, -1, -3);
+        float equilateral = Play.find<ShapeRecognitionTriangle>("Triangle Wizard").Shape.rotation;
+        Play.draw(-1, -3, 1, -3, 0.35f, -1.87f, -1, -3);
+        Assert.True(Play.find<ShapeRecognitionTriangle>("Triangle Wizard").Shape.rotation < equilateral - 4);
+        Play.draw(-2, 3, 0, 3, -2.05f, 1.57f, -0.17f, 0.88f);
+        Assert.InRange(Play.find<ShapeRecognitionZed>("Zed Wizard").Shape.rotation, -9, -4);
     }
 
     [Fact]

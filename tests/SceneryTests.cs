@@ -1,5 +1,6 @@
 using System.Linq;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 using Xunit;
 
 public class SceneryTests
@@ -32,6 +33,20 @@ public class SceneryTests
         Game.wait(1.5f);
         Assert.Equal(0, circle.childCount);
         Assert.DoesNotContain(effectMap.GetPixels(), p => p.r > 0);
+
+        Play.triangle(6.8f, -3.9f);
+        Game.wait(1.2f);
+        Assert.Contains(effectMap.GetPixels(), p => p.r > 0);
+        Assert.DoesNotContain(Enumerable.Range(0, effectMap.height), y => effectMap.GetPixels()[y * effectMap.width].r > 0);
+
+        SceneManager.LoadScene(1);
+        GameObject.FindGameObjectWithTag("BackgroundAfterEffects").tag = "Untagged";
+        Game.wait(5);
+        Play.triangle(-3, 0);
+        Play.circle(2, 0);
+        Game.wait(1.2f);
+        Assert.Equal(3, Play.find<Wizard>("Triangle Wizard").GetComponentInChildren<BackgroundDecalManagerFireLine>().transform.childCount);
+        Assert.Equal(1, Play.find<Wizard>("Circle Wizard").GetComponentInChildren<BackgroundDecalManagerFireCircle>().transform.childCount);
     }
 
     [Fact]

@@ -275,7 +275,7 @@ namespace UnityEngine
     {
         static Dictionary<string, Object> assets = new Dictionary<string, Object>();
 
-        static string key(string path) => path.Replace('\\', '/').Trim('/');
+        static string key(string path) => path.Trim('/');
         static string folder(string path) => path.Contains('/') ? path.Substring(0, path.LastIndexOf('/')) : "";
 
         public static void Add(string path, GameObject prefab)

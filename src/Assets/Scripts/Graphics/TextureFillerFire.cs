@@ -39,12 +39,15 @@ public class TextureFillerFire : TextureFiller
             yProcent = (int)line.start.y;
             for (x = (int)line.start.x; x < line.end.x; x++)
             {
-                for (y = 0; y < lineHeight; y++)
+                for (y = 0; y < lineHeight && x >= 0 && x < texture.width; y++)
                 {
                     if ((yProcent + y + 1) >= texture.height)
                         break;
+                    if ((yProcent + y + 1) < 0)
+                        continue;
 
-                    colarray[x + (yProcent + y) * texture.width].r += colMod * (1f - subMod);
+                    if ((yProcent + y) >= 0)
+                        colarray[x + (yProcent + y) * texture.width].r += colMod * (1f - subMod);
                     colarray[x + (yProcent + y + 1) * texture.width].r += colMod * subMod;
                 }
                 subMod += line.gradient;

@@ -40,14 +40,14 @@ public static class ResourceManager
     // _Spell settings_
     public static GameObject[] getAllSpells(ShapeType type)
     {
-        string path = "Spells\\" + type;
+        string path = "Spells/" + type;
 
         return Resources.LoadAll<GameObject>(path);
     }
 
     public static GameObject getActiveSpell(ShapeType type)
     {
-        string path = "Spells\\" + type + "\\" + PlayerPrefs.GetString("Spell" + type);
+        string path = "Spells/" + type + "/" + PlayerPrefs.GetString("Spell" + type);
         return Resources.Load<GameObject>(path);
     }
 
@@ -59,14 +59,14 @@ public static class ResourceManager
     // _Staff settings_
     public static GameObject[] getAllStaves()
     {
-        string path = "Staves\\";
+        string path = "Staves/";
 
         return Resources.LoadAll<GameObject>(path);
     }
 
     public static GameObject getActiveStaff(ShapeType type)
     {
-        string path = "Staves\\" + PlayerPrefs.GetString("Staff" + type);
+        string path = "Staves/" + PlayerPrefs.GetString("Staff" + type);
         return Resources.Load<GameObject>(path);
     }
 

@@ -33,7 +33,8 @@ public class BackgroundDecalManagerFireCircle : BackgroundDecalManager
             decal.transform.parent = transform;
             decal.init(decalLifeSpan);
 
-            backgroundAfterEffects.addLine(shape.center + Vector3.left * shape.range/2, shape.center + Vector3.right * shape.range/2, decalLifeSpan);
+            if(backgroundAfterEffects != null)
+                backgroundAfterEffects.addLine(shape.center + Vector3.left * shape.range/2, shape.center + Vector3.right * shape.range/2, decalLifeSpan);
             shape = null;
         }
     }

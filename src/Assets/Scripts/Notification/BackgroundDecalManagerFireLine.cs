@@ -46,7 +46,8 @@ public class BackgroundDecalManagerFireLine : BackgroundDecalManager
             decal.transform.parent = transform;
             decal.init(decalLifeSpan);
 
-            backgroundAfterEffects.addLine(vertices[nextIndex], vertices[nextIndex-1], decalLifeSpan);
+            if(backgroundAfterEffects != null)
+                backgroundAfterEffects.addLine(vertices[nextIndex], vertices[nextIndex-1], decalLifeSpan);
 
             nextSpawn += spawnInterval;
             nextIndex++;

@@ -48,7 +48,7 @@ public class ShapeRecognitionTriangle : ShapeRecognitionLineBased
         if((lines[0].start - lines[2].end).sqrMagnitude > sqrLengthCoef * maxLength * maxLength)
             return false;
 
-        for(int i = 1; i < 2; i++)
+        for(int i = 1; i < 3; i++)
         {
             float angle = Mathf.Abs(lines[i].relativeRotation);
             if(angle < 85 || angle > 155)
@@ -63,7 +63,7 @@ public class ShapeRecognitionTriangle : ShapeRecognitionLineBased
         shape.orientation = (int)Mathf.Sign(lines[1].relativeRotation);
         shape.rotation = lines[0].relativeRotation 
             + shape.orientation * (Mathf.Abs(lines[1].relativeRotation) - 120) / 3
-            + shape.orientation * (Mathf.Abs(lines[1].relativeRotation) - 120) / 3;
+            + shape.orientation * (Mathf.Abs(lines[2].relativeRotation) - 120) / 3;
         if(shape.orientation == -1)
             shape.rotation = 180 + shape.rotation;
 

@@ -47,7 +47,7 @@ public class ShapeRecognitionZed : ShapeRecognitionLineBased
                 || lines[i].length > lengthThresholdMax * lines[1].length)
                     return false;
 
-        for(int i = 1; i < 2; i++)
+        for(int i = 1; i < 3; i++)
         {
             float angle = Mathf.Abs(lines[i].relativeRotation);
             if(angle < 100 || angle > 170)
@@ -62,7 +62,7 @@ public class ShapeRecognitionZed : ShapeRecognitionLineBased
         shape.orientation = (int)Mathf.Sign(lines[2].relativeRotation);
         shape.rotation = lines[0].relativeRotation 
             - shape.orientation * (Mathf.Abs(lines[1].relativeRotation) - 135) / 3
-            + shape.orientation * (Mathf.Abs(lines[1].relativeRotation) - 135) / 3;
+            + shape.orientation * (Mathf.Abs(lines[2].relativeRotation) - 135) / 3;
         shape.range = range;
 
         return true;
