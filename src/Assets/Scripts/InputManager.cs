@@ -102,11 +102,11 @@ public class InputManager : MonoBehaviour
             }
         }
 
-        Line_ScreenSpace line_Space = new Line_ScreenSpace();
-        line_Space.start = inputPositions[lineStart];
-        line_Space.end = inputPositions[inputPositions.Count - 1];
+        Line_ScreenSpace lastLine = new Line_ScreenSpace();
+        lastLine.start = inputPositions[lineStart];
+        lastLine.end = inputPositions[inputPositions.Count - 1];
 
-        lines.Add(line_Space);
+        lines.Add(lastLine);
 
         for (int i = 0; i < lines.Count; i++)
         {

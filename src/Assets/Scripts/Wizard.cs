@@ -13,7 +13,7 @@ public class Wizard : MonoBehaviour {
     private Material cooldownBarMaterial;
     private Animator cooldownBarAnimator;
 
-    private List<SpellModifier> spellModifers = new List<SpellModifier>();
+    private List<SpellModifier> spellModifiers = new List<SpellModifier>();
 
     private ShapeRecognition shapeRecognition;
 
@@ -53,12 +53,12 @@ public class Wizard : MonoBehaviour {
     }
 
     public void addSpellModifier(SpellModifier spellModifier) {
-        spellModifers.Add(spellModifier);
+        spellModifiers.Add(spellModifier);
         updateModifiers();
     }
 
     public void removeSpellModifier(SpellModifier spellModifier) {
-        spellModifers.Remove(spellModifier);
+        spellModifiers.Remove(spellModifier);
         updateModifiers();
     }
 
@@ -67,7 +67,7 @@ public class Wizard : MonoBehaviour {
         EffectData[] effectData = new EffectData[baseEffectsData.Length];
         for (int i = 0; i < effectData.Length; ++i)
             effectData[i] = new EffectData(baseEffectsData[i]);
-        foreach (SpellModifier spellModifier in spellModifers)
+        foreach (SpellModifier spellModifier in spellModifiers)
             spellModifier.applyModifiers(ref spellData, ref effectData);
 
         spell.spellData = spellData;

@@ -16,16 +16,16 @@ public abstract class ShapeRecognitionLineBased : ShapeRecognition
             Vector3 direction = vertices[vertexIndex] - vertices[vertexIndex-1];
             Vector3 lineSegmentStart = vertices[vertexIndex-1] + time * direction.normalized;
 
-            float lineSeqmentlength = direction.magnitude;
+            float lineSegmentLength = direction.magnitude;
             direction = direction.normalized * effectDistance;
 
-            while(time < lineSeqmentlength)
+            while(time < lineSegmentLength)
             {
                 positions.Add(lineSegmentStart);
                 lineSegmentStart += direction;
                 time += effectDistance;
             }
-            time -= lineSeqmentlength;    
+            time -= lineSegmentLength;    
             vertexIndex ++;
         } while(vertexIndex < vertices.Length);
 

@@ -1,3 +1,3 @@
 public abstract class SpellModifier {
-    public abstract void applyModifiers(ref SpellData spellData, ref EffectData[] EffectData);
+    public abstract void applyModifiers(ref SpellData spellData, ref EffectData[] effectsData);
 }
