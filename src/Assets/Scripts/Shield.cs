@@ -51,7 +51,7 @@ public class Shield : MonoBehaviour
 
         livesText.text = "Lives: " + health;
 
-        float normalisedHealth = (float)health/(float)maxHealth;
+        float normalisedHealth = (float)health/maxHealth;
         crackAmount = cracksOverLife.Evaluate(normalisedHealth);
 
         animator.SetTrigger("Damage");

@@ -25,9 +25,9 @@ public class Ghost : MonoBehaviour
     {
         damageColorTypes = new Color[] { new Color(1, 0.5f, 0.5f, 1), new Color(0.5f, 1, 0.5f, 1), new Color(0.5f, 0.5f, 1, 1), new Color(0.75f, 0.75f, 0.75f, 1) };
         effectManagers = new EffectManager[3];
-        effectManagers[0] = new EffectManagerMax();
-        effectManagers[1] = new EffectManagerMultiply();
-        effectManagers[2] = new EffectManagerAdditive();
+        effectManagers[(int)EffectType.Ignite] = new EffectManagerMax();
+        effectManagers[(int)EffectType.Dust] = new EffectManagerMultiply();
+        effectManagers[(int)EffectType.Splash] = new EffectManagerAdditive();
         health = maxHealth;
         defence = GhostDefence.getDefence(rezistance, armour);
 
@@ -90,9 +90,9 @@ public class Ghost : MonoBehaviour
         if(health <= 0)
             return;
 
-        dealDamage(effectManagers[0].getIntensity() * Time.fixedDeltaTime, DamageType.Fire);
-        movement.SpeedCoef = effectManagers[1].getIntensity();
-        movement.PushDirection = ((EffectManagerAdditive)effectManagers[2]).getResult();
+        dealDamage(effectManagers[(int)EffectType.Ignite].getIntensity() * Time.fixedDeltaTime, DamageType.Fire);
+        movement.SpeedCoef = effectManagers[(int)EffectType.Dust].getIntensity();
+        movement.PushDirection = ((EffectManagerAdditive)effectManagers[(int)EffectType.Splash]).getResult();
         
         foreach (EffectManager manager in effectManagers)
         {

@@ -20,7 +20,7 @@ public class GhostVisuals : MonoBehaviour
         float scale = 1.2f;
         constantMatrix = Matrix4x4.TRS(new Vector3(Random.Range(0f,1f), Random.Range(0f,1f)), Quaternion.identity, new Vector3(scale / transform.localScale.x, scale / transform.localScale.y, 1)); // HARD CODED
 
-        short z = (short)((-transform.position.y + 3.5f) / 7 * 32767);// HARD CODED
+        short z = (short)((-transform.position.y + EnemySpawn.maxY) / EnemySpawn.deltaY * short.MaxValue);
 
         foreach (SpriteRenderer child in transform.GetComponentsInChildren<SpriteRenderer>())
         {
